@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity's code: only the members the scripts, example and tests call.
+// A stand-in for the Unity engine, not Unity's code.
 using System.Collections;
 using System.Reflection;
 using N = System.Numerics;
