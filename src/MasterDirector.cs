@@ -34,9 +34,9 @@ public class MasterDirector : MonoBehaviour
             }
             if (Input.GetKeyDown(KeyNext))
             {
-                if (_current_director > 0)
+                if (_current_director > 0 || Looping)
                 {
-                    PlayableDirectors[_current_director - 1].Stop();
+                    PlayableDirectors[(_current_director + PlayableDirectors.Length - 1) % PlayableDirectors.Length].Stop();
                 }
                 // Remaining length from initialTime; a 10 s asset starting at 2 s gives an 8 s
                 // wait.
