@@ -75,13 +75,12 @@ public class CommonManMovementHandler : MonoBehaviour
 
     public IEnumerator RotateAtAngularSpeedCoroutine()
     {
-        // The sign of the signed angle picks the shorter way to the desk's facing; this changes
-        // the field itself.
-        AngularSpeed *= Mathf.Sign(Vector3.SignedAngle(transform.forward, Destination.transform.forward, Vector3.up));
+        // The sign of the signed angle picks the shorter way to the desk's facing.
+        var angularSpeed = AngularSpeed * Mathf.Sign(Vector3.SignedAngle(transform.forward, Destination.transform.forward, Vector3.up));
 
         while (Vector3.Angle(transform.forward, Destination.transform.forward) > 10f)
         {
-            transform.Rotate(Vector3.up, AngularSpeed * Time.deltaTime);
+            transform.Rotate(Vector3.up, angularSpeed * Time.deltaTime);
             yield return 0;
         }
 

@@ -133,5 +133,10 @@ public class OfficeTests
         _office.Man.SendMessage("ExitRoom");
         Run(120);
         Assert.False(_office.Man.activeSelf);
+        man.rotation = Quaternion.identity;
+        _office.Man.SetActive(true);
+        _office.Man.SendMessage("SetGoToDesk");
+        Run(240);
+        Assert.Equal(Quaternion.AngleAxis(-90, Vector3.up), man.rotation);
     }
 }
